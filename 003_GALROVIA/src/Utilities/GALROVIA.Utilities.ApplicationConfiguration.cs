@@ -32,7 +32,7 @@ namespace GALROVIA.Utilities
             // Uses the assembly that calls this constructor. For example, \Program
             // Files\App\App.exe gives \Program Files\App\App.exe.config. A missing file leaves
             // AppSettings empty, and Update then creates the file.
-            String exename = Assembly.GetCallingAssembly().GetName().CodeBase;
+            String exename = new Uri(Assembly.GetCallingAssembly().GetName().CodeBase).LocalPath;
             FileInfo fi = new FileInfo(exename);
 
             _applicationname = Path.GetFileNameWithoutExtension(exename);

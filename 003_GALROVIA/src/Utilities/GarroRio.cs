@@ -82,7 +82,7 @@ namespace GALROVIA.Utilities
 
             // A separator at the very end closes the last piece and adds an empty trailing
             // element, so a trailing separator is never dropped.
-            if (used == target && s.Substring(bufferLen - delimeterLen, delimeterLen) == delimeter)
+            if (bufferLen - delimeterLen >= temp && used == target && s.Substring(bufferLen - delimeterLen, delimeterLen) == delimeter)
             {
                 ret.Add(s.Substring(temp, bufferLen - delimeterLen - temp));
                 ret.Add("");
@@ -625,6 +625,22 @@ namespace GALROVIA.Graphics.AlphaBlender
         uint Draw(IntPtr hdc, ref Rectangle dstRect, IntPtr NULL);
         uint PushIntoSink();
         uint GetThumbnail(uint thumbWidth, uint thumbHeight, out IImage thumbImage);
+    };
+
+    /// <summary>
+    /// The device's imaging factory. Method order must follow the native vtable;
+    /// CreateImageFromStream is declared only to hold its slot.
+    /// </summary>
+    [ComVisible(true),
+     ComImport,
+     InterfaceType(ComInterfaceType.InterfaceIsIUnknown),
+     Guid("327ABDA7-072B-11D3-9D7B-0000F81EF32E")
+    ]
+    public interface IImagingFactory
+    {
+        uint CreateImageFromStream();
+        uint CreateImageFromFile([MarshalAs(UnmanagedType.LPWStr)] string filename, out IImage image);
+        uint CreateImageFromBuffer([MarshalAs(UnmanagedType.LPArray)] byte[] buffer, uint size, BufferDisposalFlag disposalFlag, out IImage image);
     };
 
     [ComVisible(true),
