@@ -39,14 +39,24 @@ namespace OpenNETCF.Drawing.Imaging
 
         public uint Resize(uint width, uint height, PixelFormat pixelFormat, InterpolationHint hints, out IBitmapImage bitmap)
         {
+            // libgdiplus fades the edges of a scaled picture into nothing, so it is drawn from inside
+            // a frame of its own edge pixels: shifted copies, corners first, the picture itself last.
             Bitmap resized = new Bitmap((int)width, (int)height, pixelFormat);
-            using (Graphics g = Graphics.FromImage(resized))
-            using (ImageAttributes edges = new ImageAttributes())
+            using (Bitmap framed = new Bitmap(Bitmap.Width + 2, Bitmap.Height + 2))
             {
-                g.InterpolationMode = hints == InterpolationHint.InterpolationHintBilinear ? InterpolationMode.Bilinear : InterpolationMode.Default;
-                // Mirrors the source past its edges, so the border pixels are not blended with nothing.
-                edges.SetWrapMode(WrapMode.TileFlipXY);
-                g.DrawImage(Bitmap, new Rectangle(0, 0, (int)width, (int)height), 0, 0, Bitmap.Width, Bitmap.Height, GraphicsUnit.Pixel, edges);
+                using (Graphics g = Graphics.FromImage(framed))
+                {
+                    foreach (Point shift in new Point[] { new Point(0, 0), new Point(2, 0), new Point(0, 2), new Point(2, 2),
+                        new Point(1, 0), new Point(0, 1), new Point(2, 1), new Point(1, 2), new Point(1, 1) })
+                    {
+                        g.DrawImage(Bitmap, shift.X, shift.Y, Bitmap.Width, Bitmap.Height);
+                    }
+                }
+                using (Graphics g = Graphics.FromImage(resized))
+                {
+                    g.InterpolationMode = hints == InterpolationHint.InterpolationHintBilinear ? InterpolationMode.Bilinear : InterpolationMode.Default;
+                    g.DrawImage(framed, new Rectangle(0, 0, (int)width, (int)height), 1, 1, Bitmap.Width, Bitmap.Height, GraphicsUnit.Pixel);
+                }
             }
             bitmap = new BitmapImage(resized);
             return 0;

@@ -78,8 +78,9 @@ namespace GALROVIA.Graphics
             IImage pImage;
             
             // The resource must live in the assembly that calls this method. A missing name gives
-            // null, and a stream that is not a MemoryStream fails the cast.
-            MemoryStream ms = (MemoryStream)System.Reflection.Assembly.GetCallingAssembly().GetManifestResourceStream(name);
+            // a null stream, which throws NullReferenceException.
+            MemoryStream ms = new MemoryStream();
+            System.Reflection.Assembly.GetCallingAssembly().GetManifestResourceStream(name).CopyTo(ms);
             byte[] buffer = ms.GetBuffer();
             // GetBuffer may be longer than the data, so the real length is passed separately.
             uint size = (uint)ms.Length;
