@@ -102,8 +102,10 @@ public class UtilitiesTests : IDisposable
         Cache.CacheFolder = Path.Combine(folder, "cache");
 
         Cache.CopyToCache(file);
+        Cache.CopyToCache(file);
 
-        Assert.Equal(expected, Cache.CacheFolder);
+        Assert.Equal(Path.Combine(folder, "cache"), Cache.CacheFolder);
+        Assert.Empty(Directory.GetDirectories(expected));
         Assert.Equal("new", File.ReadAllText(Path.Combine(expected, "picture.png")));
     }
 }

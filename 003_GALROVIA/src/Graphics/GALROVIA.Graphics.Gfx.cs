@@ -181,7 +181,9 @@ namespace GALROVIA.Graphics
                 src.ReleaseHdc(source_hdc);
             }
 
+            Bitmap FullBitmap = SourceBitmap;
             SourceBitmap = ResizeImageHigh(SourceBitmap, new Size(DestinationRECT.Width, DestinationRECT.Height));
+            FullBitmap.Dispose();
             return SourceBitmap;
         }
         

@@ -110,15 +110,15 @@ namespace GALROVIA.Utilities
             caller = Path.GetFileNameWithoutExtension(caller);
 
         
-            // The combined path is written back into the static CacheFolder, so later calls start
-            // from this value.
-            CacheFolder = Path.Combine(CacheFolder, caller);
-                    if (!Directory.Exists(CacheFolder))
+            // The combined path is kept apart from the static CacheFolder, so later calls start
+            // from the same root.
+            string callerFolder = Path.Combine(CacheFolder, caller);
+                    if (!Directory.Exists(callerFolder))
                     {
-                        Directory.CreateDirectory(CacheFolder);
+                        Directory.CreateDirectory(callerFolder);
                     }
                   
-            string FileName = Path.Combine(CacheFolder, Path.GetFileName(file));
+            string FileName = Path.Combine(callerFolder, Path.GetFileName(file));
             // File.Copy without an overwrite flag throws if the target exists, so any existing
             // copy is removed first.
             if (File.Exists(FileName))
