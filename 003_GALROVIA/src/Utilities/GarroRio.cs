@@ -257,8 +257,10 @@ namespace GALROVIA.Win32.Registry
         public static bool IsKeyExists(RegistryRoots KeyRoot, string subkey)
         {
             bool ret = false;
-            if (OpenKey(KeyRoot, subkey) != null)
+            Microsoft.Win32.RegistryKey rkey = OpenKey(KeyRoot, subkey);
+            if (rkey != null)
             {
+                rkey.Close();
                 ret = true;
             }
             else
@@ -364,7 +366,9 @@ namespace GALROVIA.Win32.Registry
             ret = ret.OpenSubKey(sub_key, true);
             if (ret != null)
             {
+                Microsoft.Win32.RegistryKey parent = ret;
                 ret = ret.CreateSubKey(new_key);
+                parent.Close();
             }
             else
             {
@@ -386,6 +390,10 @@ namespace GALROVIA.Win32.Registry
                 catch (Exception err)
                 {
                     throw new Exception(err.Message, err);
+                }
+                finally
+                {
+                    root.Close();
                 }
 
             }
@@ -409,6 +417,7 @@ namespace GALROVIA.Win32.Registry
                     // gives "Software\A\B". It can be passed straight back to OpenSubKey.
                     ret.Add(Path.Combine(key, key_name));
                 }
+                root.Close();
             }
             catch (ArgumentNullException)
             {
@@ -435,6 +444,7 @@ namespace GALROVIA.Win32.Registry
                 {
                     ret.Add(Path.Combine(key, key_name));
                 }
+                root.Close();
             }
             catch (ArgumentNullException)
             {

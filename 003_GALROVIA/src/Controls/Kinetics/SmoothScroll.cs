@@ -112,8 +112,9 @@ namespace GALROVIA.Controls.Kinetics
             /// handle mouse scroller events afterwards</param>
             public VerticalScroller(Control control, Control root)
             {
-                // The timer runs continuously, even when nothing moves. Animate also reads this
-                // interval as the time step that turns velocity into pixels.
+                // The timer runs continuously, even when nothing moves, until the control is
+                // disposed. Animate also reads this interval as the time step that turns velocity
+                // into pixels.
                 t.Interval = 50;
                 t.Enabled = true;
                 t.Tick += new EventHandler(t_Tick);
@@ -124,6 +125,7 @@ namespace GALROVIA.Controls.Kinetics
                 _ctl.MouseDown += new MouseEventHandler(_ctl_MouseDown);
                 _ctl.MouseMove += new MouseEventHandler(_ctl_MouseMove);
                 _ctl.MouseUp += new MouseEventHandler(_ctl_MouseUp);
+                _ctl.Disposed += delegate { t.Dispose(); };
                 _root = root;
             }
 
@@ -356,6 +358,7 @@ namespace GALROVIA.Controls.Kinetics
                 _ctl.MouseDown += new MouseEventHandler(_ctl_MouseDown);
                 _ctl.MouseMove += new MouseEventHandler(_ctl_MouseMove);
                 _ctl.MouseUp += new MouseEventHandler(_ctl_MouseUp);
+                _ctl.Disposed += delegate { t.Dispose(); };
                 _root = root;
             }
 
