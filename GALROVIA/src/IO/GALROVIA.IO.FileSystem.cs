@@ -14,23 +14,18 @@ namespace GALROVIA.IO
         /// <returns>List</returns>
         public static List<String> GetFilesRecursive(String path, String searchPattern)
         {
-            // 1.
             // Store results in the file results list.
             List<String> result = new List<String>();
 
-            // 2.
             // Store a stack of our directories
             Stack<String> stack = new Stack<String>();
 
-            // 3.
             // Add initial directory.
             stack.Push(path);
 
-            // 4.
             // Continue while there are directories to process
             while (stack.Count > 0)
             {
-                // A.
                 // Get top directory from stack
                 String dir = stack.Pop();
 
@@ -38,14 +33,12 @@ namespace GALROVIA.IO
                 // silently. The list gathered so far is still returned.
                 try
                 {
-                    // B.
                     // Add all files and folders at this directory to the result List.
                     result.AddRange(Directory.GetFiles(dir, searchPattern));
                     // Folders are listed whatever searchPattern is, because the pattern filters
                     // only files.
                     result.AddRange(Directory.GetDirectories(dir));
 
-                    // C.
                     // Add all directories at this directory.
                     foreach (String dn in Directory.GetDirectories(dir))
                     {
@@ -60,7 +53,6 @@ namespace GALROVIA.IO
                 }
             }
 
-            // 5.
             // Return the list
             return result;
         }
