@@ -104,15 +104,14 @@ namespace GALROVIA.Graphics
 
         public Bitmap ResizeImageHigh(Bitmap bmp, Size DestinationSIZE)
         {
-            OpenNETCF.Drawing.Imaging.IImage oldImage = (OpenNETCF.Drawing.Imaging.IImage)OpenNETCF.Drawing.Imaging.ImageUtils.BitmapToIImageBitmap((Bitmap)bmp);           
+            OpenNETCF.Drawing.Imaging.IImage oldImage = (OpenNETCF.Drawing.Imaging.IImage)OpenNETCF.Drawing.Imaging.ImageUtils.BitmapToIImageBitmap(bmp);           
             OpenNETCF.Drawing.Imaging.IBitmapImage newImage;
             OpenNETCF.Drawing.Imaging.IBasicBitmapOps ops = (OpenNETCF.Drawing.Imaging.IBasicBitmapOps)oldImage;
 
             // The output is 24 bpp, so any alpha channel in the source is dropped.
             ops.Resize((uint)DestinationSIZE.Width, (uint)DestinationSIZE.Height, PixelFormat.Format24bppRgb, OpenNETCF.Drawing.Imaging.InterpolationHint.InterpolationHintBilinear, out newImage);
                       
-            Bitmap img = OpenNETCF.Drawing.Imaging.ImageUtils.IBitmapImageToBitmap(newImage);
-            return img;
+            return OpenNETCF.Drawing.Imaging.ImageUtils.IBitmapImageToBitmap(newImage);
         }
 
         public void DrawToHDC(string EmbeddedResourceName, IntPtr Source_hDc, Rectangle DestinationRECT)

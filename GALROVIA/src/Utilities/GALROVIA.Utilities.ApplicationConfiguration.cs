@@ -36,7 +36,7 @@ namespace GALROVIA.Utilities
             FileInfo fi = new FileInfo(exename);
 
             _applicationname = Path.GetFileNameWithoutExtension(exename);
-            _appconfigfile = Path.Combine(fi.DirectoryName.ToString(), _applicationname + ".exe.config");
+            _appconfigfile = Path.Combine(fi.DirectoryName, _applicationname + ".exe.config");
 
             if (File.Exists(_appconfigfile))
             {
@@ -70,8 +70,8 @@ namespace GALROVIA.Utilities
                 {
                     // An add element without a key or value attribute throws here. A repeated key
                     // makes Add throw, including across repeated Read calls.
-                    String key = ((XmlNode)node.Attributes["key"]).Value.ToString();
-                    String value = ((XmlNode)node.Attributes["value"]).Value.ToString();
+                    String key = node.Attributes["key"].Value;
+                    String value = node.Attributes["value"].Value;
                     _appSettings.Add(key, value);
                     Debug.WriteLine(key + ", " + value);
                 }
@@ -88,7 +88,7 @@ namespace GALROVIA.Utilities
 
             foreach (String key in _appSettings.Keys)
             {
-                xml += String.Format(innerXml, EscapeXml(key), EscapeXml(((Object)_appSettings[key]).ToString()));
+                xml += String.Format(innerXml, EscapeXml(key), EscapeXml(_appSettings[key]));
             }
 
             baseXml = String.Format(baseXml, xml);

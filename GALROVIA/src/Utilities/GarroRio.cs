@@ -21,13 +21,13 @@ namespace GALROVIA.Utilities
         /// <summary>
         /// CodeBase of this library's own assembly, which is not necessarily the running program.
         /// </summary>
-        public static string Startup = Assembly.GetExecutingAssembly().GetName().CodeBase.ToString();
+        public static string Startup = Assembly.GetExecutingAssembly().GetName().CodeBase;
         public static string StartupPath()
         {
             System.Text.StringBuilder path = new System.Text.StringBuilder(1024);
             // IntPtr.Zero asks for the path of the process's own executable, so the result is the
             // folder of the running program.
-            int buffSize = APIs.GetModuleFileName(IntPtr.Zero, path, path.Capacity);
+            APIs.GetModuleFileName(IntPtr.Zero, path, path.Capacity);
             DirectoryInfo d = new DirectoryInfo(path.ToString());
             return d.Parent.FullName;
         }
