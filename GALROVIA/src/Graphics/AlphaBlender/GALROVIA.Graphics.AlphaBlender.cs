@@ -12,7 +12,7 @@ namespace GALROVIA.Graphics.AlphaBlender
         /// Channels come from System.Drawing.Color and run from 0 to 255 each.
         /// </summary>
         public TRIVERTEX(int x, int y, Color color)
-            : this(x, y, (ushort)color.R, (ushort)color.G, (ushort)color.B, (ushort)color.A)
+            : this(x, y, color.R, color.G, color.B, color.A)
         { }
 
         public TRIVERTEX(int x, int y, ushort red, ushort green, ushort blue, ushort alpha)
@@ -122,17 +122,17 @@ namespace GALROVIA.Graphics.AlphaBlender
         {
             using (System.Drawing.Graphics gx2 = System.Drawing.Graphics.FromImage(image))
             {
-                IntPtr src = gx.GetHdc();
-                IntPtr dest = gx2.GetHdc();
+                IntPtr dest = gx.GetHdc();
+                IntPtr src = gx2.GetHdc();
                 BlendFunction blend = new BlendFunction();
-                blend.BlendOp = 0x00;
-                blend.BlendFlags = (byte)0x00;
+                blend.BlendOp = (byte)BlendOperation.AC_SRC_OVER;
+                blend.BlendFlags = (byte)BlendFlags.Zero;
                 blend.SourceConstantAlpha = transp;
-                blend.AlphaFormat = (byte)0x00;
-                PlatformAPIs.AlphaBlend(src, x, y, image.Width, image.Height, dest, 0, 0, image.Width, image.Height, blend);
+                blend.AlphaFormat = 0x00;
+                PlatformAPIs.AlphaBlend(dest, x, y, image.Width, image.Height, src, 0, 0, image.Width, image.Height, blend);
                 // Both HDCs are released before gx2 is disposed and before gx is drawn to again.
-                gx.ReleaseHdc(src);
-                gx2.ReleaseHdc(dest);
+                gx.ReleaseHdc(dest);
+                gx2.ReleaseHdc(src);
             }
         }
     }
