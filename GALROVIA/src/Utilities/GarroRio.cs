@@ -43,7 +43,7 @@ namespace GALROVIA.Utilities
             if (delimeter == null)
                 throw new ArgumentNullException("delimeter is null.");
 
-            int used = 0, target = 0, delimeterLen = delimeter.Length, bufferLen = s.Length;
+            int delimeterSum = 0, windowSum = 0, delimeterLen = delimeter.Length, bufferLen = s.Length;
             // An empty separator, an empty string, or a string shorter than the separator gives a
             // one-element array holding the input unchanged.
             if (delimeterLen == 0 || bufferLen == 0 || bufferLen < delimeterLen)
@@ -59,36 +59,36 @@ namespace GALROVIA.Utilities
             // equals the separator's sum.
             for (int i = 0; i < delimeterLen; i++)
             {
-                used += delimeterPool[i];
-                target += bufferPool[i];
+                delimeterSum += delimeterPool[i];
+                windowSum += bufferPool[i];
             }
 
-            int temp = 0;
+            int pieceStart = 0;
             // Stops one window short of the end, because the sum update below reads bufferPool[i +
             // delimeterLen]. The last window is checked after the loop.
             for (int i = 0; i < bufferLen - delimeterLen; i++)
             {
-                // i >= temp skips windows that overlap the previous match, so ",,," with ",,"
-                // matches only once inside this loop.
-                if (i >= temp && used == target && s.Substring(i, delimeterLen) == delimeter)
+                // i >= pieceStart skips windows that overlap the previous match, so ",,," with
+                // ",," matches only once inside this loop.
+                if (i >= pieceStart && delimeterSum == windowSum && s.Substring(i, delimeterLen) == delimeter)
                 {
-                    ret.Add(s.Substring(temp, i - temp));
-                    temp = i + delimeterLen;
+                    ret.Add(s.Substring(pieceStart, i - pieceStart));
+                    pieceStart = i + delimeterLen;
                 }
                 // Slides the window one place: adds the char that enters and removes the char that
                 // leaves.
-                target += bufferPool[i + delimeterLen] - bufferPool[i];
+                windowSum += bufferPool[i + delimeterLen] - bufferPool[i];
             }
 
             // A separator at the very end closes the last piece and adds an empty trailing
             // element, so a trailing separator is never dropped.
-            if (bufferLen - delimeterLen >= temp && used == target && s.Substring(bufferLen - delimeterLen, delimeterLen) == delimeter)
+            if (bufferLen - delimeterLen >= pieceStart && delimeterSum == windowSum && s.Substring(bufferLen - delimeterLen, delimeterLen) == delimeter)
             {
-                ret.Add(s.Substring(temp, bufferLen - delimeterLen - temp));
+                ret.Add(s.Substring(pieceStart, bufferLen - delimeterLen - pieceStart));
                 ret.Add("");
             }
             else
-                ret.Add(s.Substring(temp, bufferLen - temp));
+                ret.Add(s.Substring(pieceStart, bufferLen - pieceStart));
             return ret.ToArray();
         }
     }
