@@ -123,14 +123,10 @@ namespace GALROVIA.Graphics
             }
             else
             {
-                Object thisLock = new Object();
-                lock (thisLock)
-                {
-                    IImage image = _imagecache[EmbeddedResourceName];
+                IImage image = _imagecache[EmbeddedResourceName];
 
-                    //draw our image
-                    image.Draw(Source_hDc, ref DestinationRECT, IntPtr.Zero);
-                }
+                //draw our image
+                image.Draw(Source_hDc, ref DestinationRECT, IntPtr.Zero);
             }
         }
 
